@@ -1,0 +1,5 @@
+/// <summary>
+/// The player's racer.
+/// </summary>
+public class CharacterController : Racer {
+}
