@@ -24,14 +24,13 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// The scene's objects and components of that type.
+        /// The scene's components of that type.
         /// </summary>
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             List<T> found = new List<T>();
             foreach (GameObject go in GameObject.scene)
             {
-                if (go is T) found.Add(go as T);
                 foreach (Component c in go.components)
                     if (c is T) found.Add(c as T);
             }

@@ -274,8 +274,9 @@ public class JobTests {
 		Program.Send("Update");
 		race.SetRacerFinishTime(0);
 		race.FinishRace(3);
-		Match[] rows = hud.resultsText.text.Split('\n').Select(l => Regex.Match(l, @"^\d\. Racer (\d) (\d+):(\d\d)\.(\d\d) (\d+) coins")).ToArray();
-		Assert.EndsWith("Racer 0 0:00.50 0 coins (you)", hud.resultsText.text.Split('\n')[1]);
+		string[] lines = hud.resultsText.text.Split('\n');
+		Match[] rows = lines.Select(l => Regex.Match(l, @"^\d\. Racer (\d) (\d+):(\d\d)\.(\d\d) (\d+) coins")).ToArray();
+		Assert.Equal("2. Racer 0 0:00.50 0 coins (you)", lines[1]);
 		Assert.All(rows, r => Assert.Equal(racers[int.Parse(r.Groups[1].Value)].CoinsHeld, int.Parse(r.Groups[5].Value)));
 		Func<Match, int> hundredths = r => int.Parse(r.Groups[2].Value) * 6000 + int.Parse(r.Groups[3].Value) * 100 + int.Parse(r.Groups[4].Value);
 		Assert.True(hundredths(rows[2]) > hundredths(rows[1]));
