@@ -100,45 +100,45 @@ public class CoinsSpawner : MonoBehaviour
         {
             case 1:
             {
-                GameObject mGO = (GameObject)Instantiate(coinObj[0], spawnPos, Quaternion.identity);
+                GameObject mGO = Instantiate(coinObj[0], spawnPos, Quaternion.identity);
                 mGO.GetComponent<CoinLogic>().JustSpawned(new Vector3(0.5f, 0, 0));
             }
             break;
             case 2:
             {
-                GameObject mGO = (GameObject)Instantiate(coinObj[0], spawnPos, Quaternion.identity) as GameObject;
+                GameObject mGO = Instantiate(coinObj[0], spawnPos, Quaternion.identity);
                 mGO.GetComponent<CoinLogic>().JustSpawned(new Vector3(0.5f, 0, 0));
 
-                mGO = (GameObject)Instantiate(coinObj[0], spawnPos, Quaternion.identity) as GameObject;
+                mGO = Instantiate(coinObj[0], spawnPos, Quaternion.identity);
                 mGO.GetComponent<CoinLogic>().JustSpawned(new Vector3(-0.5f, 0, 0));
             }
             break;
             case 3:
             {
-                GameObject mGO = (GameObject)Instantiate(coinObj[0], spawnPos, Quaternion.identity) as GameObject;
+                GameObject mGO = Instantiate(coinObj[0], spawnPos, Quaternion.identity);
                 mGO.GetComponent<CoinLogic>().JustSpawned(new Vector3(0.5f, 0, 0));
 
-                mGO = (GameObject)Instantiate(coinObj[0], spawnPos, Quaternion.identity) as GameObject;
+                mGO = Instantiate(coinObj[0], spawnPos, Quaternion.identity);
                 // 0.354 is about 0.5/√2, so the diagonal vectors have the same length 0.5 as the
                 // axis-aligned ones.
                 mGO.GetComponent<CoinLogic>().JustSpawned(new Vector3(-0.354f, 0, -0.354f));
 
-                mGO = (GameObject)Instantiate(coinObj[0], spawnPos, Quaternion.identity) as GameObject;
+                mGO = Instantiate(coinObj[0], spawnPos, Quaternion.identity);
                 mGO.GetComponent<CoinLogic>().JustSpawned(new Vector3(-0.354f, 0, 0.354f));
             }
             break;
             case 4:
             {
-                GameObject mGO = (GameObject)Instantiate(coinObj[0], spawnPos, Quaternion.identity) as GameObject;
+                GameObject mGO = Instantiate(coinObj[0], spawnPos, Quaternion.identity);
                 mGO.GetComponent<CoinLogic>().JustSpawned(new Vector3(0.354f, 0, 0.354f));
 
-                mGO = (GameObject)Instantiate(coinObj[0], spawnPos, Quaternion.identity) as GameObject;
+                mGO = Instantiate(coinObj[0], spawnPos, Quaternion.identity);
                 mGO.GetComponent<CoinLogic>().JustSpawned(new Vector3(0.354f, 0, -0.354f));
 
-                mGO = (GameObject)Instantiate(coinObj[0], spawnPos, Quaternion.identity) as GameObject;
+                mGO = Instantiate(coinObj[0], spawnPos, Quaternion.identity);
                 mGO.GetComponent<CoinLogic>().JustSpawned(new Vector3(-0.354f, 0, -0.354f));
 
-                mGO = (GameObject)Instantiate(coinObj[0], spawnPos, Quaternion.identity) as GameObject;
+                mGO = Instantiate(coinObj[0], spawnPos, Quaternion.identity);
                 mGO.GetComponent<CoinLogic>().JustSpawned(new Vector3(-0.354f, 0, 0.354f));
             }
             break;
@@ -146,67 +146,67 @@ public class CoinsSpawner : MonoBehaviour
             {
                 // From 5 upward, some coinObj[0] coins are swapped for coinObj[1] while the 3- or
                 // 4-coin layouts are kept.
-                GameObject mGO = (GameObject)Instantiate(coinObj[1], spawnPos, Quaternion.identity) as GameObject;
+                GameObject mGO = Instantiate(coinObj[1], spawnPos, Quaternion.identity);
                 mGO.GetComponent<CoinLogic>().JustSpawned(new Vector3(0.5f, 0, 0));
 
-                mGO = (GameObject)Instantiate(coinObj[0], spawnPos, Quaternion.identity) as GameObject;
+                mGO = Instantiate(coinObj[0], spawnPos, Quaternion.identity);
                 mGO.GetComponent<CoinLogic>().JustSpawned(new Vector3(-0.354f, 0, -0.354f));
 
-                mGO = (GameObject)Instantiate(coinObj[0], spawnPos, Quaternion.identity) as GameObject;
+                mGO = Instantiate(coinObj[0], spawnPos, Quaternion.identity);
                 mGO.GetComponent<CoinLogic>().JustSpawned(new Vector3(-0.354f, 0, 0.354f));
             }
             break;
             case 6:
             {
-                GameObject mGO = (GameObject)Instantiate(coinObj[1], spawnPos, Quaternion.identity) as GameObject;
+                GameObject mGO = Instantiate(coinObj[1], spawnPos, Quaternion.identity);
                 mGO.GetComponent<CoinLogic>().JustSpawned(new Vector3(0.354f, 0, 0.354f));
 
-                mGO = (GameObject)Instantiate(coinObj[0], spawnPos, Quaternion.identity) as GameObject;
+                mGO = Instantiate(coinObj[0], spawnPos, Quaternion.identity);
                 mGO.GetComponent<CoinLogic>().JustSpawned(new Vector3(0.354f, 0, -0.354f));
 
-                mGO = (GameObject)Instantiate(coinObj[0], spawnPos, Quaternion.identity) as GameObject;
+                mGO = Instantiate(coinObj[0], spawnPos, Quaternion.identity);
                 mGO.GetComponent<CoinLogic>().JustSpawned(new Vector3(-0.354f, 0, -0.354f));
 
-                mGO = (GameObject)Instantiate(coinObj[0], spawnPos, Quaternion.identity) as GameObject;
+                mGO = Instantiate(coinObj[0], spawnPos, Quaternion.identity);
                 mGO.GetComponent<CoinLogic>().JustSpawned(new Vector3(-0.354f, 0, 0.354f));
             }
             break;
             case 7:
             {
-                GameObject mGO = (GameObject)Instantiate(coinObj[1], spawnPos, Quaternion.identity) as GameObject;
+                GameObject mGO = Instantiate(coinObj[1], spawnPos, Quaternion.identity);
                 mGO.GetComponent<CoinLogic>().JustSpawned(new Vector3(0.5f, 0, 0));
 
-                mGO = (GameObject)Instantiate(coinObj[1], spawnPos, Quaternion.identity) as GameObject;
+                mGO = Instantiate(coinObj[1], spawnPos, Quaternion.identity);
                 mGO.GetComponent<CoinLogic>().JustSpawned(new Vector3(-0.354f, 0, -0.354f));
 
-                mGO = (GameObject)Instantiate(coinObj[0], spawnPos, Quaternion.identity) as GameObject;
+                mGO = Instantiate(coinObj[0], spawnPos, Quaternion.identity);
                 mGO.GetComponent<CoinLogic>().JustSpawned(new Vector3(-0.354f, 0, 0.354f));
             }
             break;
             case 8:
             {
-                GameObject mGO = (GameObject)Instantiate(coinObj[1], spawnPos, Quaternion.identity) as GameObject;
+                GameObject mGO = Instantiate(coinObj[1], spawnPos, Quaternion.identity);
                 mGO.GetComponent<CoinLogic>().JustSpawned(new Vector3(0.354f, 0, 0.354f));
 
-                mGO = (GameObject)Instantiate(coinObj[1], spawnPos, Quaternion.identity) as GameObject;
+                mGO = Instantiate(coinObj[1], spawnPos, Quaternion.identity);
                 mGO.GetComponent<CoinLogic>().JustSpawned(new Vector3(0.354f, 0, -0.354f));
 
-                mGO = (GameObject)Instantiate(coinObj[0], spawnPos, Quaternion.identity) as GameObject;
+                mGO = Instantiate(coinObj[0], spawnPos, Quaternion.identity);
                 mGO.GetComponent<CoinLogic>().JustSpawned(new Vector3(-0.354f, 0, -0.354f));
 
-                mGO = (GameObject)Instantiate(coinObj[0], spawnPos, Quaternion.identity) as GameObject;
+                mGO = Instantiate(coinObj[0], spawnPos, Quaternion.identity);
                 mGO.GetComponent<CoinLogic>().JustSpawned(new Vector3(-0.354f, 0, 0.354f));
             }
             break;
             case 9:
             {
-                GameObject mGO = (GameObject)Instantiate(coinObj[1], spawnPos, Quaternion.identity) as GameObject;
+                GameObject mGO = Instantiate(coinObj[1], spawnPos, Quaternion.identity);
                 mGO.GetComponent<CoinLogic>().JustSpawned(new Vector3(0.5f, 0, 0));
 
-                mGO = (GameObject)Instantiate(coinObj[1], spawnPos, Quaternion.identity) as GameObject;
+                mGO = Instantiate(coinObj[1], spawnPos, Quaternion.identity);
                 mGO.GetComponent<CoinLogic>().JustSpawned(new Vector3(-0.354f, 0, -0.354f));
 
-                mGO = (GameObject)Instantiate(coinObj[1], spawnPos, Quaternion.identity) as GameObject;
+                mGO = Instantiate(coinObj[1], spawnPos, Quaternion.identity);
                 mGO.GetComponent<CoinLogic>().JustSpawned(new Vector3(-0.354f, 0, 0.354f));
             }
             break;
