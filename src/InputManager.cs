@@ -79,9 +79,9 @@ public class InputManager : MonoBehaviour {
 	/// </summary>
 	public void CheckSettings (){
 		useAccelerometer = sessionLogic.TiltOn;
+		permaGo = sessionLogic.PermaAcceleration;
 		// Tilt mode hides the left/right buttons and moves the item button; the reference tilt is
 		// reset so steering starts centred.
-		permaGo = sessionLogic.PermaAcceleration;
 		if(useAccelerometer){
 			vLeft.gameObject.SetActive(false);
 			vRight.gameObject.SetActive(false);
