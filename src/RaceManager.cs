@@ -230,7 +230,7 @@ public class RaceManager : MonoBehaviour
 	/// <param name="targetLaps">Target laps.</param>
 	public void FinishRace (int targetLaps)
 	{
-		int laptime = 320; // Average value that could be original using distance.
+		int waypointTime = 320; // Average value that could be original using distance.
 		int timeDiff = 0;//time diff use for randomizing the difference between racer times.
 		int randomGap =0;
 				
@@ -245,7 +245,7 @@ public class RaceManager : MonoBehaviour
 				// Estimated remaining time, in hundredths: (remaining laps × waypoints per lap +
 				// waypoints left in this lap) × 320, plus 5–99 of noise. Example: 1 lap left, 10
 				// waypoints, target 4 gives (10 + 6) × 320 = 5120, before noise.
-				timeDiff = ((targetLaps - raceControl [i] [1]) * racer.LastWaypoint + (racer.LastWaypoint - racer.targetWaypoint.id)) * laptime + Random.Range(5,100);
+				timeDiff = ((targetLaps - raceControl [i] [1]) * racer.LastWaypoint + (racer.LastWaypoint - racer.targetWaypoint.id)) * waypointTime + Random.Range(5,100);
 				// randomGap keeps growing down the order, so each later unfinished racer gets a
 				// larger spread.
 				timeDiff += randomGap;
